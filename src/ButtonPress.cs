@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Sinks the button 0.15 once and shows the platform; later uses do nothing.
+/// </summary>
+public class ButtonPress : MonoBehaviour, IUsable
+{
+    public bool once;
+
+    public GameObject platform;
+
+	public void Use()
+	{
+		if (!once)
+		{
+			float newPlatformPos = transform.localPosition.y - 0.15f;
+			transform.localPosition = new Vector3(transform.localPosition.x, newPlatformPos, transform.localPosition.z);
+			gameObject.GetComponent<ButtonPress>().enabled = false;
+			once = true;
+
+			platform.SetActive(true);
+		}
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+	public class TestInterface : MonoBehaviour, IUsable
+{
+	IEnumerator routine;
+
+	public void Use()
+	{
+		routine = WaitAndPrint(1.0f);
+		StartCoroutine(routine);
+	}
+
+	IEnumerator WaitAndPrint(float waitTime)
+	{
+		float oldPosY = this.transform.localPosition.y;
+
+		float posY = this.transform.localPosition.y - 0.15f ;
+		this.transform.localPosition = new Vector3(this.transform.localPosition.x, posY, this.transform.localPosition.z );
+
+		yield return new WaitForSeconds(waitTime);
+
+		
+		this.transform.localPosition = new Vector3(this.transform.localPosition.x, oldPosY, this.transform.localPosition.z);
+	}
+
+	}
