@@ -4,7 +4,7 @@ using UnityEngine;
 /// Synced pickup that smooths remote copies and hands ownership on to the next player through
 /// transfer zones.
 /// </summary>
-public class NetworkedObject : Photon.MonoBehaviour
+public class NetworkedObject : Photon.MonoBehaviour, IPunObservable
 {
 	private PhotonView myPView;
 
@@ -41,7 +41,7 @@ public class NetworkedObject : Photon.MonoBehaviour
 		}
 	}
 		
-	void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info)
+	public void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info)
 	{
 		// Kinematic is set on each send and receive, so physics follows ownership after a
 		// transfer.

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Syncs a player's transform and puzzle flags and copies them into RulesManager by player number.
 /// </summary>
-public class NetworkedPlayer : Photon.MonoBehaviour
+public class NetworkedPlayer : Photon.MonoBehaviour, IPunObservable
 {
 	public PhotonView myPView;
 
@@ -52,7 +52,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 		}
 	}
 
-	void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
 	{
 		int currentLevel = RulesManager.main.level;
 

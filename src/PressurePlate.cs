@@ -19,7 +19,7 @@ public class PressurePlate : MonoBehaviour
     }
     private void OnTriggerEnter(Collider other)
     {
-		if (!playerOnly || other.tag.Equals ("player")) {
+		if (!playerOnly || other.tag.Equals ("Player")) {
 
 			float newPlatformPos = transform.localPosition.y - 0.5f;
 			transform.localPosition = new Vector3 (transform.localPosition.x, newPlatformPos, transform.localPosition.z);
@@ -32,13 +32,13 @@ public class PressurePlate : MonoBehaviour
     }
     public void OnTriggerExit(Collider other)
     {
-		if (!playerOnly || other.tag.Equals ("player")) {
+		if (!playerOnly || other.tag.Equals ("Player")) {
 			float newPlatformPos = transform.localPosition.y + 0.5f;
 			transform.localPosition = new Vector3 (transform.localPosition.x, newPlatformPos, transform.localPosition.z);
 
 			if (!RulesManager.main.puzzleFinished) {
 				ServerManager.main.playerRef.
-					GetComponent<NetworkedPlayer> ().isFinishedWithPuzzle = true;
+					GetComponent<NetworkedPlayer> ().isFinishedWithPuzzle = false;
 			}
 		}
     }

@@ -38,7 +38,7 @@ public class RulesManager : MonoBehaviour {
     }
 
     void Update() {
-        if (GetIsFinished()) {
+        if (GetIsFinished() && !puzzleFinished) {
             for (int j = 0; j < doors.Length; j++) {
                 doors[j].SetActive(false);
             }
@@ -46,7 +46,7 @@ public class RulesManager : MonoBehaviour {
             doors = new GameObject[0];
             puzzleFinished = true;
 
-            if (SFXDoorOpen.Length > ServerManager.main.playerNum) {
+            if (SFXDoorOpen.Length >= ServerManager.main.playerNum) {
                 if (SFXDoorOpen[ServerManager.main.playerNum - 1] != null) {
                     SFXDoorOpen[ServerManager.main.playerNum - 1].Play();
                 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Turns off the Camera on the object it is given.
 /// </summary>
-public class blind : iBlind {
+public class blind : MonoBehaviour, iBlind {
 
     public void Blind(GameObject o)
     {
