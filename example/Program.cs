@@ -120,7 +120,7 @@ static class Program
         walker.AddComponent<Rigidbody>();
         FPS fps = walker.AddComponent<FPS>();
         fps.cam = Make("MenuCamera", 0, 1, 0, null, "MainCamera", walker.transform).AddComponent<Camera>();
-        Make("Lift", 2, 1, 6, "Metal").AddComponent<Mover>().speed = 1f;
+        Make("Lift", 2, 1, 6, "Metal").AddComponent<Mover>().speed = 2f;
 
         buttons["Play"] = () => ui.sceneChange("Level1");
         buttons["Credits"] = () => ui.showObject(credits);
@@ -130,8 +130,9 @@ static class Program
         buttons["Quit"] = () => ui.quit();
     }
 
-    // Four lanes, one a slot, ten apart along x; each walks from its spawn point along +z
-    // past its puzzle, its door and green light, to its ready pad.
+    // Four lanes, one a slot, ten apart along x; each walks from its spawn point along +z past
+    // its puzzle (slot 4 has none: LevelScript finishes it), its door and green light, to its
+    // ready pad.
     static void Level(int level)
     {
         buttons.Clear();
@@ -153,64 +154,61 @@ static class Program
             rules.greenLights[i].SetActive(false);
             Make("Door" + slot, x, 1, 8, "Grey", "door");
             Make("ReadyPad" + slot, x, 0.1f, 11, "Pad").Box(2, 0.2f, 2).Box(2, 2, 2, true).AddComponent<ColliderEvents>();
+            if (slot == 4) continue;
             if (level == 1)
             {
                 PressurePlate plate = Make("Plate" + slot, x, 0, 5, "Plate").Box(2, 2, 2, true).AddComponent<PressurePlate>();
                 plate.playerOnly = true;
                 plate.playerToFinish = slot;
-                Make("TransferZone" + slot, x - 4, 1, 0, null, "TransferZone").Box(1, 2, 1, true);
             }
-            else if (slot < 4)
-            {
-                GameObject socket = Make("Socket" + slot, x, 0.5f, 5, "Socket").Box(1, 1, 1);
-                Connector connector = socket.AddComponent<Connector>();
-                connector.tagToFind = "Player";
-                connector.fireOnce = true;
-                connector.SFXOnAccept = Sound(socket, "Accept");
-            }
+            else Socket("Socket" + slot, x, 5, "Player", null);
         }
         UI ui = Make("UI", 0, 0, 0).AddComponent<UI>();
         buttons["Menu"] = () => ui.sceneChange(0);
+        Make("LevelScript", 0, 0, 0).AddComponent<LevelScript>();
+        if (level == 2) return;
 
-        if (level == 1)
-        {
-            SpawnANetworkedObject spawner = Make("CubeSpawner", 0, 0.25f, 2).AddComponent<SpawnANetworkedObject>();
-            spawner.prefabName = "NetworkedObject";
-            spawner.WhichPlayerShouldOwnMe = 1;
-            ButtonPress gate = Make("Gate", 3, 1.6f, -3, "Gate").Box(0.5f, 0.5f, 0.5f).AddComponent<ButtonPress>();
-            gate.platform = Make("Bridge", 3, 0, -6, "Wood");
-            gate.platform.SetActive(false);
-            GameObject socket = Make("CubeSocket", 3, 0.5f, 0, "Socket").Box(1, 1, 1);
-            Connector connector = socket.AddComponent<Connector>();
-            connector.tagToFind = "Cube";
-            connector.ItemToActivate = gate.gameObject;
-            connector.fireOnce = true;
-            connector.destroyContactObject = true;
-            connector.SFXOnAccept = Sound(socket, "Accept");
-            return;
-        }
-
-        // Level 2: slots 1 to 3 bump their sockets, slot 4 follows them; round slot 1's spawn
-        // stand a button, a press block, a security camera and three zones.
+        // Level 1 also hands slot 1's cube on through the zone left of each spawn point, and
+        // round slot 1's spawn point stand a socket, a button, a press block with its bell, a
+        // security camera and three zones.
+        for (int i = 0; i < 4; i++)
+            Make("TransferZone" + (i + 1), i * 10 - 4, 1, 0, null, "TransferZone").Box(1, 2, 1, true);
+        SpawnANetworkedObject spawner = Make("CubeSpawner", 0, 0.25f, 2).AddComponent<SpawnANetworkedObject>();
+        spawner.prefabName = "NetworkedObject";
+        spawner.WhichPlayerShouldOwnMe = 1;
+        Socket("CubeSocket", 4, 0, "Cube", null).destroyContactObject = true;
         ButtonPress button = Make("Button", -3, 1.6f, 0, "Red").Box(0.5f, 0.5f, 0.5f).AddComponent<ButtonPress>();
-        button.platform = Make("Platform", -3, 0, 3, "Wood");
+        button.platform = Make("Platform", -5, 0, 0, "Wood");
         button.platform.SetActive(false);
-        Make("PressBlock", 0, 1.6f, -3, "Blue").Box(0.5f, 0.5f, 0.5f).AddComponent<TestInterface>();
-        GameObject securityCam = Make("SecurityCam", 3, 1, 0, "Black").Box(1, 2, 1);
+        GameObject pressBlock = Make("PressBlock", 0, 1.6f, -3, "Blue").Box(0.5f, 0.5f, 0.5f);
+        pressBlock.AddComponent<TestInterface>();
+        Socket("Bell", 0, -6, "Player", pressBlock);
+        GameObject securityCam = Make("SecurityCam", -3, 1, -3, "Black").Box(1, 2, 1);
         securityCam.AddComponent<Camera>();
         securityCam.AddComponent<blind>();
-        Make("DarkZone", -3, 1, -3).Box(2, 2, 2, true).AddComponent<DisableSight>();
+        Make("DarkZone", 3, 1, -3).Box(2, 2, 2, true).AddComponent<DisableSight>();
         foreach (bool flip in new[] { false, true })
         {
-            GameObject zone = Make(flip ? "ShadeZone" : "LightZone", 3, 1, flip ? 3 : -3).Box(2, 2, 2, true);
+            float x = flip ? 3 : -3;
+            GameObject zone = Make(flip ? "ShadeZone" : "LightZone", x, 1, 3).Box(2, 2, 2, true);
             ActivateOnTriggerZone trigger = zone.AddComponent<ActivateOnTriggerZone>();
             trigger.flipActive = flip;
-            trigger.objectToActivate = Make(flip ? "Shade" : "ZoneLamp", 3, 3, flip ? 3 : -3, flip ? "Grey" : "Yellow");
+            trigger.objectToActivate = Make(flip ? "Shade" : "Lamp", x, 3, 3, flip ? "Grey" : "Yellow");
             trigger.SFXStepOn = Sound(zone, "StepOn");
             trigger.SFXStepOff = Sound(zone, "StepOff");
         }
-        Make("LevelScript", 0, 0, 0).AddComponent<LevelScript>();
         Make("SuperJump", 0, 0, 0).AddComponent<SuperJump>();
+    }
+
+    static Connector Socket(string name, float x, float z, string tagToFind, GameObject itemToActivate)
+    {
+        GameObject socket = Make(name, x, 0.5f, z, "Socket").Box(1, 1, 1);
+        Connector connector = socket.AddComponent<Connector>();
+        connector.tagToFind = tagToFind;
+        connector.ItemToActivate = itemToActivate;
+        connector.fireOnce = true;
+        connector.SFXOnAccept = Sound(socket, "Accept");
+        return connector;
     }
 }
 
