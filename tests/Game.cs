@@ -94,9 +94,8 @@ sealed class Player
                 for (; read < lines.Count; read++)
                     if (lines[read].Contains(text)) return lines[read++];
                 TimeSpan left = deadline - DateTime.UtcNow;
-                if (left <= TimeSpan.Zero || process.HasExited && !Monitor.Wait(lines, 1000))
+                if (left <= TimeSpan.Zero || !Monitor.Wait(lines, 1000) && process.HasExited)
                     throw new TimeoutException($"no '{text}' in:\n" + string.Join("\n", lines));
-                Monitor.Wait(lines, 1000);
             }
         }
     }
