@@ -13,15 +13,13 @@ using UnityEngine;
 
 	IEnumerator WaitAndPrint(float waitTime)
 	{
-		float oldPosY = this.transform.localPosition.y;
-
 		float posY = this.transform.localPosition.y - 0.15f ;
 		this.transform.localPosition = new Vector3(this.transform.localPosition.x, posY, this.transform.localPosition.z );
 
 		yield return new WaitForSeconds(waitTime);
 
 		
-		this.transform.localPosition = new Vector3(this.transform.localPosition.x, oldPosY, this.transform.localPosition.z);
+		this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + 0.15f, this.transform.localPosition.z);
 	}
 
 	}

@@ -164,6 +164,11 @@ public class JobTests
         Assert.Contains("PressBlock at (0.00, 1.45, -3.00)", p1.Look());
         p1.Send("70");
         Assert.Contains("PressBlock at (0.00, 1.60, -3.00)", p1.Look());
+        // A use while the last one waits sinks it further, and both come back.
+        p1.Send("E", "E", "5");
+        Assert.Contains("PressBlock at (0.00, 1.30, -3.00)", p1.Look());
+        p1.Send("70");
+        Assert.Contains("PressBlock at (0.00, 1.60, -3.00)", p1.Look());
     }
 
     [Fact]
