@@ -21,6 +21,7 @@ public class FPS : MonoBehaviour
     public float upDownRange = 60f;
      public float walkDeacceleration = 5.0f;
 	public int drag = 7;
+	bool jump;
 
     // Use this for initialization
     void Start()
@@ -41,6 +42,10 @@ public class FPS : MonoBehaviour
         verticalRotation -= Input.GetAxis("Mouse Y") * mouseSensitivity;
         verticalRotation = Mathf.Clamp(verticalRotation, -upDownRange, upDownRange);
         Camera.main.transform.localRotation = Quaternion.Euler(verticalRotation, 0, 0);
+
+		// GetKeyDown is read per frame, so the press is kept here for the next physics step.
+		if (Input.GetKeyDown(KeyCode.Space))
+			jump = true;
     }
     void FixedUpdate()
     {
@@ -70,10 +75,10 @@ public class FPS : MonoBehaviour
 			rb.angularVelocity = Vector3.zero;
 		}
 
-		// GetKeyDown is read per frame, so inside FixedUpdate a press can be missed or counted
-		// twice.
-		if(Input.GetKeyDown(KeyCode.Space))
+		if(jump) {
 			rb.AddForce (new Vector3 (0, 200, 0));
+			jump = false;
+		}
 
         // Drag is the constant that pulls the object backwards this is the same for all weights 
 
