@@ -57,7 +57,9 @@ public class FirstPersonController : MonoBehaviour
         float forwardSpeed = Input.GetAxis("Vertical") * movementSpeed;
         float sideSpeed = Input.GetAxis("Horizontal") * movementSpeed;
 
-        // Gravity builds up every frame, even on the ground; a jump overwrites the total.
+        // Gravity builds up only in the air: on the ground the fall starts again from zero.
+        if (characterController.isGrounded && verticalVelocity < 0)
+            verticalVelocity = 0;
         verticalVelocity += Physics.gravity.y * Time.deltaTime;
 
 
