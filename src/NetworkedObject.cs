@@ -24,7 +24,8 @@ public class NetworkedObject : Photon.MonoBehaviour, IPunObservable
 	// Use this for initialization
 	void Start()
 	{
-		SFXOnCollision.volume = 0.0f;
+		if (SFXOnCollision != null)
+			SFXOnCollision.volume = 0.0f;
 		toRotation = this.transform.rotation;
 		myPView = this.gameObject.GetComponent<PhotonView>();
 		if (myPView == null )
