@@ -13,7 +13,7 @@ public class Mover : MonoBehaviour {
 
     private void FixedUpdate()
     {
-        transform.Translate(MovingDirection * Time.smoothDeltaTime * speed);
+        transform.Translate(MovingDirection * Time.fixedDeltaTime * speed);
 
         if (transform.position.y > 3)
         {

@@ -8,7 +8,7 @@ namespace UnityEngine
     public static class Time
     {
         public const float deltaTime = 1f / 60f;
-        public const float smoothDeltaTime = 1f / 60f;
+        public const float fixedDeltaTime = 1f / 60f;
     }
 
     public enum KeyCode { A, D, E, M, S, W, Space, Period, Escape }
