@@ -56,8 +56,11 @@ public class Connector : MonoBehaviour {
 			}
 				
 			if (destroyContactObject) {
-				// Runs on every client that sees the contact, not only the owner.
-				PhotonNetwork.Destroy(col.gameObject);
+				// The owner removes a networked object for everyone; one without a view goes here.
+				if (pView == null)
+					Destroy(col.gameObject);
+				else if (pView.isMine)
+					PhotonNetwork.Destroy(col.gameObject);
 			}
 
 			isDone = true;
