@@ -44,16 +44,16 @@ public class ServerManager : MonoBehaviour {
             playerNum = 1;
             PhotonNetwork.player.SetScore(1);
         } else {
-            // A player's score doubles as their synced slot number. isNumAvailable is set when
+            // A player's score doubles as their synced slot number. isNumTaken is set when
             // some player already holds slot i.
             for (int i = 1; i <= 4; i++) {
-                bool isNumAvailable = false;
+                bool isNumTaken = false;
                 for (int j = 0; j < PhotonNetwork.room.PlayerCount; j++) {
                     if (i == PhotonNetwork.playerList[j].GetScore()) {
-                        isNumAvailable = true;
+                        isNumTaken = true;
                     }
                 }
-                if (isNumAvailable == false) {
+                if (isNumTaken == false) {
                     playerNum = i;
                     PhotonNetwork.player.SetScore(i);
                     Debug.Log("SUCCESS: Found Player Number: " + i);
