@@ -75,17 +75,17 @@ public class RulesManager : MonoBehaviour {
     /// when every slot has completed.
     /// </summary>
     public bool GetIsFinished() {
-        bool i = true;
+        bool isFinished = true;
 
         for (int j = 0; j < playerHasCompleted.Length; j++) {
             if (greenLights[j].GetActive() != playerHasCompleted[j]) {
                 greenLights[j].SetActive(playerHasCompleted[j] || puzzleFinished);
             }
             if (playerHasCompleted[j] == false) {
-                i = false;
+                isFinished = false;
             }
         }
 
-        return i;
+        return isFinished;
     }
 }
