@@ -7,11 +7,11 @@ using UnityEngine;
 
 	public void Use()
 	{
-		routine = WaitAndPrint(1.0f);
+		routine = PressAndRelease(1.0f);
 		StartCoroutine(routine);
 	}
 
-	IEnumerator WaitAndPrint(float waitTime)
+	IEnumerator PressAndRelease(float waitTime)
 	{
 		float posY = this.transform.localPosition.y - 0.15f ;
 		this.transform.localPosition = new Vector3(this.transform.localPosition.x, posY, this.transform.localPosition.z );
