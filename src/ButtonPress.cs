@@ -13,8 +13,8 @@ public class ButtonPress : MonoBehaviour, IUsable
 	{
 		if (!once)
 		{
-			float newPlatformPos = transform.localPosition.y - 0.15f;
-			transform.localPosition = new Vector3(transform.localPosition.x, newPlatformPos, transform.localPosition.z);
+			float newButtonPos = transform.localPosition.y - 0.15f;
+			transform.localPosition = new Vector3(transform.localPosition.x, newButtonPos, transform.localPosition.z);
 			gameObject.GetComponent<ButtonPress>().enabled = false;
 			once = true;
 
