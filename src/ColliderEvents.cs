@@ -50,9 +50,9 @@ public class ColliderEvents : MonoBehaviour
         Debug.Log(other.gameObject);
         if (other.GetComponent<PickUpObject>() != null)
          {
-            PickUpObject cams = other.GetComponent<PickUpObject>();
+            PickUpObject pickUpObject = other.GetComponent<PickUpObject>();
             // Blinds and freezes any entering player here, remote copies included.
-            cams.cam.cullingMask = 0;
+            pickUpObject.cam.cullingMask = 0;
 
             FirstPersonController FPC = other.GetComponent<FirstPersonController>();
 

@@ -21,8 +21,8 @@ public class DisableSight : MonoBehaviour
         {
             if (other.GetComponent<PickUpObject>() != null)
             {
-                PickUpObject cams = other.GetComponent<PickUpObject>();
-                cams.cam.cullingMask = 0;
+                PickUpObject pickUpObject = other.GetComponent<PickUpObject>();
+                pickUpObject.cam.cullingMask = 0;
             }
         }
 }
