@@ -26,7 +26,6 @@ public class NetworkedPlayer : Photon.MonoBehaviour, IPunObservable
 
 		if(photonView.isMine)
 		{				//this is my local player
-			this.gameObject.name = this.gameObject.name;
 		}
 		else
 		{				//this is not my player, it's a networked player
